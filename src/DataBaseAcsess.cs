@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members and is not referenced by the other scripts.
+/// </summary>
+public class DataBaseAcsess
+{
+}
