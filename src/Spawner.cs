@@ -62,8 +62,7 @@ public class Spawner : MonoBehaviour
         // fewer entries remain.
         if(FrameTime < 0.32f && allsats.Count > 500)
         {
-            // The int overload excludes the maximum, so the last entry is never picked.
-            int randnum = Random.Range(0,allsats.Count-1);
+            int randnum = Random.Range(0,allsats.Count);
             float height = allsats[randnum].hight;
             if(height > 2000)
             {
