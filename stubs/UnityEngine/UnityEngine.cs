@@ -389,6 +389,7 @@ public static class Physics
             body.transform.position += body.velocity * Time.deltaTime;
         }
         Collider[] colliders = objects.SelectMany(obj => obj.components.OfType<Collider>()).ToArray();
+        float[] radii = colliders.Select(collider => collider.Radius).ToArray();
         HashSet<(Collider, Collider)> touching = new();
         for (int i = 0; i < colliders.Length; i++)
         {
@@ -396,7 +397,7 @@ public static class Physics
             {
                 Collider a = colliders[i], b = colliders[j];
                 bool trigger = a.isTrigger || b.isTrigger;
-                if ((a.transform.position - b.transform.position).magnitude < a.Radius + b.Radius && a.gameObject != b.gameObject && !ignored.Contains((a, b)) && touching.Add((a, b)))
+                if ((a.transform.position - b.transform.position).magnitude < radii[i] + radii[j] && a.gameObject != b.gameObject && !ignored.Contains((a, b)) && touching.Add((a, b)))
                 {
                     if (!contacts.Contains((a, b)))
                     {
