@@ -52,7 +52,7 @@ public class Satelite : MonoBehaviour
         // Only 100 of 101 outcomes fail, so roughly one frame in 101 gets a small random push.
         if(Random.Range(0,101) > 99f)
         {
-            Vector3 randomDir = new Vector3(Random.value, Random.value, Random.value);
+            Vector3 randomDir = new Vector3(Random.value - 0.5f, Random.value - 0.5f, Random.value - 0.5f);
             rb.AddForce(randomDir.normalized * 0.5f);
         }
     }
@@ -69,7 +69,10 @@ public class Satelite : MonoBehaviour
         for(int i = 0; i < 5; i++)
         {
             GameObject g = Instantiate(debree, transform.position, transform.rotation);
-            Physics.IgnoreCollision(GetComponent<BoxCollider>(), g.GetComponent<BoxCollider>());
+            if(g.GetComponent<BoxCollider>() != null)
+            {
+                Physics.IgnoreCollision(GetComponent<BoxCollider>(), g.GetComponent<BoxCollider>());
+            }
             g.GetComponent<Rigidbody>().velocity = rb.velocity;
         }
     }

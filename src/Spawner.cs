@@ -46,6 +46,7 @@ public class Spawner : MonoBehaviour
 
             }
        }
+       sr.Close();
        Debug.Log("array generated" + allsats.Count);
     }
    
