@@ -39,9 +39,9 @@ public class UI : MonoBehaviour
     void SlowUpdate()
     {
         GameObject[] allsats = GameObject.FindGameObjectsWithTag("sat");
-        sats.text = "Number of Satellites: " + GameObject.FindGameObjectsWithTag("sat").Length;
+        sats.text = "Number of Satellites: " + allsats.Length;
 
         GameObject[] alldeb = GameObject.FindGameObjectsWithTag("Debree");
-        debree.text = "Amount of Debree " + GameObject.FindGameObjectsWithTag("Debree").Length;
+        debree.text = "Amount of Debree " + alldeb.Length;
     }
 }
