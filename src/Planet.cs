@@ -33,7 +33,8 @@ public class Planet : MonoBehaviour
             // scales 1 and 1 at distance 30 give 6.7 units per second squared.
             float gravitationalForce = 6.7f * (transform.localScale.x * other.gameObject.transform.localScale.x * 30 * 30);
             Vector3 force = gravityDirection.normalized * gravitationalForce / (distanceFactor * distanceFactor);
-            rb.AddForce(force, ForceMode.Acceleration);        }
+            rb.AddForce(force, ForceMode.Acceleration);
+        }
     }
 
     private void OnCollisionEnter(Collision collision)
