@@ -65,7 +65,7 @@ public class Spawner : MonoBehaviour
         {
             int randnum = Random.Range(0,allsats.Count);
             float height = allsats[randnum].hight;
-            if(height > 2000)
+            if(height > maxHight)
             {
                 // Entries above 2000 are removed and another pick is tried recursively in the same
                 // call.
